@@ -57,7 +57,7 @@ namespace MP4Convert
                 // If no timestamp was found the name is null, and the concatenation then yields
                 // just "RECDATE" with no extension.
                 newFilename = "RECDATE" + newFilename;
-                String outputFilename = outputFolder + @"\" +  newFilename;
+                String outputFilename = System.IO.Path.Combine(outputFolder, newFilename);
 
                 //ファイルが存在するならば上書きするか確認する
                 if (System.IO.File.Exists(outputFilename))
@@ -455,13 +455,15 @@ namespace MP4Convert
                         }
                     }
                     //処理の終わったところまで削除する
-                    Array.Copy(buf, outlen, buf2, 0, i - outlen);
-                    Array.Copy(buf2, 0, buf, 0, i - outlen);
-                    bufSize = i - outlen;
+                    Array.Copy(buf, outlen, buf2, 0, bufSize - outlen);
+                    Array.Copy(buf2, 0, buf, 0, bufSize - outlen);
+                    bufSize = bufSize - outlen;
                 }
-                // Whatever is still pending when reading ends is written, whatever the last
-                // bareout value was.
-                fsNew.Write(buf, 0, bufSize);
+                // Whatever is still pending when reading ends is written unless it is an SEI unit.
+                if (bareout != true)
+                {
+                    fsNew.Write(buf, 0, bufSize);
+                }
             }
             return output_filename;
         }
