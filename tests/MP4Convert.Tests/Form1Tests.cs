@@ -63,6 +63,25 @@ namespace MP4Convert.Tests
             }
         }
 
+        /// <summary>
+        /// Lists count samples stamped 10:20:01 onwards, checks them all, presses 開始 and waits
+        /// until the batch has locked the controls.
+        /// </summary>
+        Button StartBatch(int count)
+        {
+            for (int n = 1; n <= count; n++)
+            {
+                WriteSample(n + ".264", "26/12/13 10:20:0" + n);
+            }
+            Find<TextBox>("textBox_INPUTDIR").Text = inputDir;
+            Find<TextBox>("textBox_OUTPUTDIR").Text = outputDir;
+            Find<Button>("button_ALLSELECT").PerformClick();
+            Button start = Find<Button>("button_START");
+            start.PerformClick();
+            PumpUntil(() => !start.Enabled);
+            return start;
+        }
+
         [Test]
         public void FolderBoxesListH264FilesAndEnableOpen()
         {
@@ -102,15 +121,7 @@ namespace MP4Convert.Tests
         [Test]
         public void StartConvertsEachCheckedFileIntoTheOutputFolder()
         {
-            WriteSample("a.264", "26/12/13 10:20:01");
-            WriteSample("b.264", "26/12/13 10:20:02");
-            Find<TextBox>("textBox_INPUTDIR").Text = inputDir;
-            Find<TextBox>("textBox_OUTPUTDIR").Text = outputDir;
-            Find<Button>("button_ALLSELECT").PerformClick();
-            Button start = Find<Button>("button_START");
-
-            start.PerformClick();
-            PumpUntil(() => !start.Enabled);
+            Button start = StartBatch(2);
             PumpUntil(() => start.Enabled);
 
             foreach (string second in new[] { "01", "02" })
@@ -126,16 +137,7 @@ namespace MP4Convert.Tests
         [Test]
         public void CancelStopsTheBatchAfterTheFileInHand()
         {
-            WriteSample("a.264", "26/12/13 10:20:01");
-            WriteSample("b.264", "26/12/13 10:20:02");
-            WriteSample("c.264", "26/12/13 10:20:03");
-            Find<TextBox>("textBox_INPUTDIR").Text = inputDir;
-            Find<TextBox>("textBox_OUTPUTDIR").Text = outputDir;
-            Find<Button>("button_ALLSELECT").PerformClick();
-            Button start = Find<Button>("button_START");
-
-            start.PerformClick();
-            PumpUntil(() => !start.Enabled);
+            Button start = StartBatch(3);
             Find<Button>("button_CANCEL").PerformClick();
             PumpUntil(() => start.Enabled);
 
