@@ -172,8 +172,10 @@ namespace MP4Convert
                     H264ES2FFmpeg.RETURN_CODE ret;
 
                     ret = h264es2FFmpeg.ConvertFile(checkedListBox.Items[i].ToString(),textBox_OUTPUTDIR.Text);
-                    if(ret != H264ES2FFmpeg.RETURN_CODE.SUCCESS)
+                    // A file cut short by 中止 is not reported as failed.
+                    if(ret != H264ES2FFmpeg.RETURN_CODE.SUCCESS && cancel == false)
                     {
+                        MessageBox.Show(checkedListBox.Items[i].ToString() + "を変換できませんでした。", "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     }
                     
                     //---処理ここまで

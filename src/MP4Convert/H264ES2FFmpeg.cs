@@ -37,7 +37,8 @@ namespace MP4Convert
 
         /// <summary>
         /// Returns SUCCESS, UNKNOWN_FORMAT or OTHER_ERRORS. Declining the overwrite prompt also
-        /// returns SUCCESS, unless deleting the temporary file fails.
+        /// returns SUCCESS, unless deleting the temporary file fails. A cancel during the copy
+        /// returns OTHER_ERRORS.
         /// </summary>
         public RETURN_CODE ConvertFile(String filePath,String outputFolder)
         {
@@ -54,6 +55,12 @@ namespace MP4Convert
                 outputPath = filePath + ".tmp";
 
                 String newFilename = MakeEraseSEIFile3(filePath);//1回目
+                // A copy cut short by ConvertCancel is not remuxed; the catch below returns
+                // OTHER_ERRORS and the copy is deleted.
+                if (procCancel == true)
+                {
+                    throw new OperationCanceledException();
+                }
                 // If no timestamp was found the name is null, and the concatenation then yields
                 // just "RECDATE" with no extension.
                 newFilename = "RECDATE" + newFilename;
@@ -162,8 +169,8 @@ namespace MP4Convert
             }
             catch (Exception)
             {
-                // Any exception, such as a missing ffmpeg.exe or an I/O error, becomes
-                // OTHER_ERRORS. The temporary file is still deleted below.
+                // Any exception, such as a missing ffmpeg.exe, an I/O error or a cancelled copy,
+                // becomes OTHER_ERRORS. The temporary file is still deleted below.
                 ret = RETURN_CODE.OTHER_ERRORS;
             }
 
@@ -214,7 +221,9 @@ namespace MP4Convert
                         break;
                     if (buf[0] == 0)
                     {
-                        fs.Read(header, 0, header.Length);
+                        // Near the end of the file fewer than four bytes come back, so each seek
+                        // below goes back only as far as the read went.
+                        int headerSize = fs.Read(header, 0, header.Length);
                         if (header[0] == 0 &&
                             header[1] == 0 &&
                             header[2] == 1 &&
@@ -225,7 +234,7 @@ namespace MP4Convert
                             {
                                 if (buf[0] == 0)
                                 {
-                                    fs.Read(header, 0, header.Length);
+                                    headerSize = fs.Read(header, 0, header.Length);
                                     if (header[0] == 0 &&
                                         header[1] == 0 &&
                                         header[2] == 1)
@@ -240,13 +249,13 @@ namespace MP4Convert
                                             break;
                                         }
                                     }
-                                    fs.Seek(-4, System.IO.SeekOrigin.Current);
+                                    fs.Seek(-headerSize, System.IO.SeekOrigin.Current);
                                 }
                             }
                         }
                         else
                         {
-                            fs.Seek(-4, System.IO.SeekOrigin.Current);
+                            fs.Seek(-headerSize, System.IO.SeekOrigin.Current);
                             fsNew.Write(buf, 0, buf.Length);
                         }
                     }
@@ -304,7 +313,8 @@ namespace MP4Convert
                                 fsNew.Write(buf2, 0, i);
                             }
 
-                            for (; i < bufSize; i++)
+                            // The search starts after the SEI's own start code.
+                            for (i++; i < bufSize; i++)
                             {
                                 //次のブロックを見つけたら
                                 if (buf2[i + 0] == 0x00 &&

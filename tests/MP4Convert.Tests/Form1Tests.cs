@@ -135,6 +135,17 @@ namespace MP4Convert.Tests
         }
 
         [Test]
+        public void StartTellsOfAFileThatCouldNotBeConverted()
+        {
+            File.WriteAllText(Path.Combine(inputDir, "bad.264"), "not a video");
+            Button start = StartBatch(0);
+            PumpUntil(() => Application.OpenForms.Count > 1);
+            Form message = Application.OpenForms[1];
+            message.Invoke(new MethodInvoker(message.Close));
+            PumpUntil(() => start.Enabled);
+        }
+
+        [Test]
         public void CancelStopsTheBatchAfterTheFileInHand()
         {
             Button start = StartBatch(3);

@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using NUnit.Framework;
 
 namespace MP4Convert.Tests
@@ -27,10 +30,11 @@ namespace MP4Convert.Tests
             Directory.Delete(dir, true);
         }
 
+        static readonly Type converterType = typeof(Form1).Assembly.GetType("MP4Convert.H264ES2FFmpeg");
+
         static object Call(string method, params object[] args)
         {
-            Type type = typeof(Form1).Assembly.GetType("MP4Convert.H264ES2FFmpeg");
-            return type.GetMethod(method).Invoke(Activator.CreateInstance(type), args);
+            return converterType.GetMethod(method).Invoke(Activator.CreateInstance(converterType), args);
         }
 
         static byte[] Unit(byte header, string body)
@@ -57,6 +61,51 @@ namespace MP4Convert.Tests
                 CollectionAssert.AreEqual(expected, File.ReadAllBytes(input + ".tmp"));
                 File.Delete(input + ".tmp");
             }
+        }
+
+        [Test, Timeout(10000)]
+        public void ByteByByteEraseSEIEndsOnAZeroNearTheEndOfTheFile()
+        {
+            byte[] sps = Unit(0x67, "sps-like");
+            byte[] slice = Unit(0x65, "slice").Concat(new byte[] { 0, 0xBB }).ToArray();
+            string input = Path.Combine(dir, "in.264");
+
+            // The zero is found once after a slice and once inside an SEI unit being skipped.
+            foreach (byte[] tail in new[] { slice, Unit(0x66, "sei\0!") })
+            {
+                File.WriteAllBytes(input, sps.Concat(Unit(0x66, "sei")).Concat(tail).ToArray());
+                Call("MakeEraseSEIFile", input);
+                byte[] expected = tail == slice ? sps.Concat(slice).ToArray() : sps;
+                CollectionAssert.AreEqual(expected, File.ReadAllBytes(input + "tmp.264"));
+                File.Delete(input + "tmp.264");
+            }
+        }
+
+        [Test, Timeout(60000)]
+        public void ConvertFileCancelledDuringTheCopyMakesNoOutput()
+        {
+            // The input is a pipe, so the cancel can be made while the copy waits for more data.
+            string input = Path.Combine(dir, "in.264");
+            System.Diagnostics.Process.Start("mkfifo", "\"" + input + "\"").WaitForExit();
+            byte[] sample = File.ReadAllBytes(Path.Combine(Application.StartupPath, "sample.264"));
+            object converter = Activator.CreateInstance(converterType);
+            Task<object> convert = Task.Run(() => converterType.GetMethod("ConvertFile").Invoke(converter, new object[] { input, dir }));
+
+            // dd writes the pipe from another process, since Mono refuses a second handle here.
+            System.Diagnostics.Process writer = new System.Diagnostics.Process();
+            writer.StartInfo = new System.Diagnostics.ProcessStartInfo("dd", "status=none of=\"" + input + "\"");
+            writer.StartInfo.UseShellExecute = false;
+            writer.StartInfo.RedirectStandardInput = true;
+            writer.Start();
+            Stream pipe = writer.StandardInput.BaseStream;
+            pipe.Write(sample, 0, sample.Length);
+            pipe.Flush();
+            Thread.Sleep(500);
+            converterType.GetMethod("ConvertCancel").Invoke(converter, null);
+            pipe.Write(sample, 0, sample.Length);
+            pipe.Close();
+            Assert.AreNotEqual(0, (int)convert.Result);
+            CollectionAssert.IsEmpty(Directory.GetFiles(dir, "*.mp4"));
         }
 
         [Test]
