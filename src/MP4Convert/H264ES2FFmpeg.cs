@@ -1,10 +1,8 @@
 using System;
-using System.Runtime.Remoting.Channels;
 using System.Windows.Forms;
 
 namespace MP4Convert
 {
-    using System;
     using System.IO;
     using System.Diagnostics;
     using System.Text;
@@ -147,9 +145,9 @@ namespace MP4Convert
 
                 //CR+CRがなぜか生成されるので、CR＋CRを削除してCRだけにしておく
                 results = results.Replace("\r\r\n", "\n");
-                            // Success is judged only from ffmpeg's log text, never from its exit
-                            // code.
-                            if (results.IndexOf("muxing overhead") > 0)
+                // Success is judged only from ffmpeg's log text, never from its exit
+                // code.
+                if (results.IndexOf("muxing overhead") > 0)
                 {
                     ret = RETURN_CODE.SUCCESS;
                 }
