@@ -376,8 +376,8 @@ namespace MP4Convert
                 int readSize = 0;
                 int bufSize = 0;
                 int i;                                  //ループカウンタ
-                bool bareout = false;
-                int outlen = 0;
+                bool skipWrite = false;
+                int unitStart = 0;
                 bool first = true;
 
                 //上からバッファにread、書き込みあればしばらく書く、残りは上に詰める
@@ -390,7 +390,7 @@ namespace MP4Convert
 
                     bufSize = bufSize + readSize;
                     // After compaction the pending unit starts at offset 0.
-                    outlen = 0;                         //バッファの先頭でないところの書き込み
+                    unitStart = 0;                      //バッファの先頭でないところの書き込み
 
                     i = 0;
                     // Stops four bytes short so that buf[i + 4] stays within the data read.
@@ -403,9 +403,9 @@ namespace MP4Convert
                             buf[i + 3] == 0x01)
                         {
                             //SEIより前を書き込む（IFrame用の非ブロックタグの書き込み）
-                            if (bareout != true)
+                            if (skipWrite != true)
                             {
-                                fsNew.Write(buf, outlen, i - outlen);
+                                fsNew.Write(buf, unitStart, i - unitStart);
                             }
 
                             //もし、SEIなら
@@ -436,7 +436,7 @@ namespace MP4Convert
                                         {
                                             // Exactly 17 bytes after the marker are taken as
                                             // ASCII, whatever they hold.
-                                            Array.Copy(buf, j + 12, recDate, 0, 17);
+                                            Array.Copy(buf, j + 12, recDate, 0, recDate.Length);
                                             output_filename = System.Text.Encoding.ASCII.GetString(recDate);
                                             // Characters not allowed in Windows file names become
                                             // '_', so the text can be used as the output name.
@@ -452,23 +452,23 @@ namespace MP4Convert
                                 }
                                 // The decision applies to the unit starting at i. It is carried
                                 // out at the next start code, even one found after a later read.
-                                bareout = true;             //SEIなので書き込まない
-                                outlen = i;
+                                skipWrite = true;           //SEIなので書き込まない
+                                unitStart = i;
                             }
                             else
                             {
-                                bareout = false;            //SEI以外なので書き込む
-                                outlen = i;
+                                skipWrite = false;          //SEI以外なので書き込む
+                                unitStart = i;
                             }
                         }
                     }
                     //処理の終わったところまで削除する
-                    Array.Copy(buf, outlen, buf2, 0, bufSize - outlen);
-                    Array.Copy(buf2, 0, buf, 0, bufSize - outlen);
-                    bufSize = bufSize - outlen;
+                    Array.Copy(buf, unitStart, buf2, 0, bufSize - unitStart);
+                    Array.Copy(buf2, 0, buf, 0, bufSize - unitStart);
+                    bufSize = bufSize - unitStart;
                 }
                 // Whatever is still pending when reading ends is written unless it is an SEI unit.
-                if (bareout != true)
+                if (skipWrite != true)
                 {
                     fsNew.Write(buf, 0, bufSize);
                 }
