@@ -32,7 +32,7 @@ namespace MP4Convert
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
             this.panel_MENU = new System.Windows.Forms.Panel();
             this.button_CANCEL = new System.Windows.Forms.Button();
-            this.groupBox_OURPUTDIR = new System.Windows.Forms.GroupBox();
+            this.groupBox_OUTPUTDIR = new System.Windows.Forms.GroupBox();
             this.button_OUTPUTOPEN = new System.Windows.Forms.Button();
             this.textBox_OUTPUTDIR = new System.Windows.Forms.TextBox();
             this.button_OUTPUTDIR = new System.Windows.Forms.Button();
@@ -40,14 +40,14 @@ namespace MP4Convert
             this.button_INPUTOPEN = new System.Windows.Forms.Button();
             this.textBox_INPUTDIR = new System.Windows.Forms.TextBox();
             this.button_INPUTDIR = new System.Windows.Forms.Button();
-            this.button_ALLCANSEL = new System.Windows.Forms.Button();
+            this.button_ALLCANCEL = new System.Windows.Forms.Button();
             this.button_ALLSELECT = new System.Windows.Forms.Button();
             this.button_START = new System.Windows.Forms.Button();
             this.checkedListBox = new System.Windows.Forms.CheckedListBox();
             this.folderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.panel_MENU.SuspendLayout();
-            this.groupBox_OURPUTDIR.SuspendLayout();
+            this.groupBox_OUTPUTDIR.SuspendLayout();
             this.groupBox_INPUTDIR.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -55,9 +55,9 @@ namespace MP4Convert
             // 
             this.panel_MENU.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("panel_MENU.BackgroundImage")));
             this.panel_MENU.Controls.Add(this.button_CANCEL);
-            this.panel_MENU.Controls.Add(this.groupBox_OURPUTDIR);
+            this.panel_MENU.Controls.Add(this.groupBox_OUTPUTDIR);
             this.panel_MENU.Controls.Add(this.groupBox_INPUTDIR);
-            this.panel_MENU.Controls.Add(this.button_ALLCANSEL);
+            this.panel_MENU.Controls.Add(this.button_ALLCANCEL);
             this.panel_MENU.Controls.Add(this.button_ALLSELECT);
             this.panel_MENU.Controls.Add(this.button_START);
             this.panel_MENU.Location = new System.Drawing.Point(502, 12);
@@ -78,21 +78,21 @@ namespace MP4Convert
             this.button_CANCEL.UseVisualStyleBackColor = false;
             this.button_CANCEL.Click += new System.EventHandler(this.button_CANCEL_Click);
             // 
-            // groupBox_OURPUTDIR
+            // groupBox_OUTPUTDIR
             // 
-            this.groupBox_OURPUTDIR.BackColor = System.Drawing.Color.Transparent;
-            this.groupBox_OURPUTDIR.Controls.Add(this.button_OUTPUTOPEN);
-            this.groupBox_OURPUTDIR.Controls.Add(this.textBox_OUTPUTDIR);
-            this.groupBox_OURPUTDIR.Controls.Add(this.button_OUTPUTDIR);
-            this.groupBox_OURPUTDIR.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(197)))), ((int)(((byte)(90)))));
-            this.groupBox_OURPUTDIR.Location = new System.Drawing.Point(8, 100);
-            this.groupBox_OURPUTDIR.Margin = new System.Windows.Forms.Padding(8);
-            this.groupBox_OURPUTDIR.Name = "groupBox_OURPUTDIR";
-            this.groupBox_OURPUTDIR.Size = new System.Drawing.Size(254, 76);
-            this.groupBox_OURPUTDIR.TabIndex = 8;
-            this.groupBox_OURPUTDIR.TabStop = false;
-            this.groupBox_OURPUTDIR.Text = "出力ディレクトリ";
-            this.toolTip1.SetToolTip(this.groupBox_OURPUTDIR, "変換したファイルの出力ディレクトリを入力");
+            this.groupBox_OUTPUTDIR.BackColor = System.Drawing.Color.Transparent;
+            this.groupBox_OUTPUTDIR.Controls.Add(this.button_OUTPUTOPEN);
+            this.groupBox_OUTPUTDIR.Controls.Add(this.textBox_OUTPUTDIR);
+            this.groupBox_OUTPUTDIR.Controls.Add(this.button_OUTPUTDIR);
+            this.groupBox_OUTPUTDIR.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(197)))), ((int)(((byte)(90)))));
+            this.groupBox_OUTPUTDIR.Location = new System.Drawing.Point(8, 100);
+            this.groupBox_OUTPUTDIR.Margin = new System.Windows.Forms.Padding(8);
+            this.groupBox_OUTPUTDIR.Name = "groupBox_OUTPUTDIR";
+            this.groupBox_OUTPUTDIR.Size = new System.Drawing.Size(254, 76);
+            this.groupBox_OUTPUTDIR.TabIndex = 8;
+            this.groupBox_OUTPUTDIR.TabStop = false;
+            this.groupBox_OUTPUTDIR.Text = "出力ディレクトリ";
+            this.toolTip1.SetToolTip(this.groupBox_OUTPUTDIR, "変換したファイルの出力ディレクトリを入力");
             // 
             // button_OUTPUTOPEN
             // 
@@ -176,17 +176,17 @@ namespace MP4Convert
             this.button_INPUTDIR.UseVisualStyleBackColor = false;
             this.button_INPUTDIR.Click += new System.EventHandler(this.button_INPUTDIR_Click);
             // 
-            // button_ALLCANSEL
+            // button_ALLCANCEL
             // 
-            this.button_ALLCANSEL.BackColor = System.Drawing.SystemColors.Control;
-            this.button_ALLCANSEL.Location = new System.Drawing.Point(181, 187);
-            this.button_ALLCANSEL.Name = "button_ALLCANSEL";
-            this.button_ALLCANSEL.Size = new System.Drawing.Size(75, 23);
-            this.button_ALLCANSEL.TabIndex = 6;
-            this.button_ALLCANSEL.Text = "全て解除";
-            this.toolTip1.SetToolTip(this.button_ALLCANSEL, "全てのチェックボックスのチェックを外す");
-            this.button_ALLCANSEL.UseVisualStyleBackColor = false;
-            this.button_ALLCANSEL.Click += new System.EventHandler(this.button_ALLCANSEL_Click);
+            this.button_ALLCANCEL.BackColor = System.Drawing.SystemColors.Control;
+            this.button_ALLCANCEL.Location = new System.Drawing.Point(181, 187);
+            this.button_ALLCANCEL.Name = "button_ALLCANCEL";
+            this.button_ALLCANCEL.Size = new System.Drawing.Size(75, 23);
+            this.button_ALLCANCEL.TabIndex = 6;
+            this.button_ALLCANCEL.Text = "全て解除";
+            this.toolTip1.SetToolTip(this.button_ALLCANCEL, "全てのチェックボックスのチェックを外す");
+            this.button_ALLCANCEL.UseVisualStyleBackColor = false;
+            this.button_ALLCANCEL.Click += new System.EventHandler(this.button_ALLCANCEL_Click);
             // 
             // button_ALLSELECT
             // 
@@ -245,8 +245,8 @@ namespace MP4Convert
             this.Name = "Form1";
             this.Text = "MP4変換ツール";
             this.panel_MENU.ResumeLayout(false);
-            this.groupBox_OURPUTDIR.ResumeLayout(false);
-            this.groupBox_OURPUTDIR.PerformLayout();
+            this.groupBox_OUTPUTDIR.ResumeLayout(false);
+            this.groupBox_OUTPUTDIR.PerformLayout();
             this.groupBox_INPUTDIR.ResumeLayout(false);
             this.groupBox_INPUTDIR.PerformLayout();
             this.ResumeLayout(false);
@@ -263,9 +263,9 @@ namespace MP4Convert
         private System.Windows.Forms.TextBox textBox_INPUTDIR;
         private System.Windows.Forms.CheckedListBox checkedListBox;
         private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog;
-        private System.Windows.Forms.Button button_ALLCANSEL;
+        private System.Windows.Forms.Button button_ALLCANCEL;
         private System.Windows.Forms.Button button_ALLSELECT;
-        private System.Windows.Forms.GroupBox groupBox_OURPUTDIR;
+        private System.Windows.Forms.GroupBox groupBox_OUTPUTDIR;
         private System.Windows.Forms.GroupBox groupBox_INPUTDIR;
         private System.Windows.Forms.Button button_OUTPUTOPEN;
         private System.Windows.Forms.Button button_INPUTOPEN;

@@ -127,9 +127,9 @@ namespace MP4Convert
         {
             checkedListBox.Enabled = false;
             groupBox_INPUTDIR.Enabled = false;
-            groupBox_OURPUTDIR.Enabled = false;
+            groupBox_OUTPUTDIR.Enabled = false;
             button_ALLSELECT.Enabled = false;
-            button_ALLCANSEL.Enabled = false;
+            button_ALLCANCEL.Enabled = false;
             button_START.Enabled = false;
             button_CANCEL.Enabled = true;
             this.Text = "MP4変換ツール - 変換中";
@@ -139,9 +139,9 @@ namespace MP4Convert
         {
             checkedListBox.Enabled = true;
             groupBox_INPUTDIR.Enabled = true;
-            groupBox_OURPUTDIR.Enabled = true;
+            groupBox_OUTPUTDIR.Enabled = true;
             button_ALLSELECT.Enabled = true;
-            button_ALLCANSEL.Enabled = true;
+            button_ALLCANCEL.Enabled = true;
             button_START.Enabled = true;
             button_CANCEL.Enabled = false;
 
@@ -201,7 +201,7 @@ namespace MP4Convert
             }
         }
 
-        private void button_ALLCANSEL_Click(object sender, EventArgs e)
+        private void button_ALLCANCEL_Click(object sender, EventArgs e)
         {
             for (int i = 0; i < checkedListBox.Items.Count; i++)
             {

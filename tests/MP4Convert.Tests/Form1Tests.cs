@@ -114,7 +114,7 @@ namespace MP4Convert.Tests
 
             Find<Button>("button_ALLSELECT").PerformClick();
             Assert.AreEqual(2, list.CheckedItems.Count);
-            Find<Button>("button_ALLCANSEL").PerformClick();
+            Find<Button>("button_ALLCANCEL").PerformClick();
             Assert.AreEqual(0, list.CheckedItems.Count);
         }
 
